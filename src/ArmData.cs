@@ -1,0 +1,5 @@
+public class ArmData
+{
+    public float winBonus;
+    public float loseBonus;
+}

@@ -1,0 +1,5 @@
+public class BulletData
+{
+    public float power;
+    public float decreaseWind;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GunBaseController : MonoBehaviour
+{
+    public int remainBulletCount;
+}

@@ -1,0 +1,5 @@
+public class RifleData
+{
+    public float power;
+    public float reloadSpeed;
+}

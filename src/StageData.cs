@@ -1,0 +1,6 @@
+public class StageData
+{
+    public float limitTime;
+    public int score0;
+    public int score2;
+}

@@ -1,0 +1,4 @@
+public class UserInfo
+{
+    public int currentStageIndex;
+}
