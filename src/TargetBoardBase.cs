@@ -75,7 +75,7 @@ public class TargetBoardBase : MonoBehaviour
 
     public IEnumerator SpwanTarget(bool isViewHPCont = false)
     {   
-        yield return null;
+        yield return StartCoroutine(AppearTargetBoard());
     }
 
     #region 피격

@@ -190,7 +190,11 @@ public class TargetBoardContatiner : MonoBehaviour
         if (0f == damagedDestroyTime)
         {
             if (true == isReBuildTarget || true == isReBuildTargetGroup)
+            {
                 gameObject.SetActive(false);
+                if (true == isReBuildTargetGroup)
+                    ClientUtil.FindParentsByType<TargetBoardGroupContatiner>(transform).CheckReBuildTagerGroup();
+            }
             else
                 Destroy(gameObject);
         }
