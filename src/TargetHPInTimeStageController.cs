@@ -10,18 +10,18 @@ public class TargetHPInTimeStageController : StageControllerBase {
     }
 
     /// <summary>
-    /// Hides the current target, then picks a different one at random.
+    /// Hides the current target, then picks a different one at random, or the same one if it is alone.
     /// </summary>
     public override IEnumerator GoNextTarget()
     {
         // 현재 타겟 사라짐 연출 때문에 랜덤 타겟으로 적용
         StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());        
         int nextStep = 0;        
-        // Repeats until the index differs from currentStep; with one target this never ends.
+        // Repeats until the index differs from currentStep; a single target is drawn again.
         do
         {
             nextStep = UnityEngine.Random.Range(0, stageTarget_Group.Length);
-        } while (currentStep == nextStep);
+        } while (currentStep == nextStep && 1 < stageTarget_Group.Length);
         currentStep = nextStep;
         
         // 연출 대기

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -32,7 +34,7 @@ public class StageTests : SceneTest
     }
 
     [Fact]
-    public void HPInTimeStage_GoNextTargetSpawnsAnotherTarget()
+    public async Task HPInTimeStage_GoNextTargetSpawnsAnotherTarget()
     {
         var stage = Add<TargetHPInTimeStageController>(scene);
         for (int i = 0; i < 3; i++)
@@ -48,6 +50,15 @@ public class StageTests : SceneTest
             Assert.Equal("Destroy", stage.stageTarget_Group[lastStep].GetComponent<Animator>().lastTrigger);
             Assert.Equal("Spawn", stage.stageTarget_Group[stage.currentStep].GetComponent<Animator>().lastTrigger);
         }
+
+        var alone = stage.stageTarget_Group[stage.currentStep];
+        stage.stageTarget_Group = new[] { alone };
+        stage.currentStep = 0;
+        await Task.Run(() => stage.StartCoroutine(stage.GoNextTarget())).WaitAsync(TimeSpan.FromSeconds(2));
+        alone.GetComponent<Animator>().lastTrigger = null;
+        Host.Frame(0.1f);
+        Assert.Equal(0, stage.currentStep);
+        Assert.Equal("Spawn", alone.GetComponent<Animator>().lastTrigger);
     }
 
     [Fact]
