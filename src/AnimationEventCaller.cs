@@ -4,7 +4,7 @@ public class AnimationEventCaller : MonoBehaviour {
 
     public void OnEndAnimation()
     {
-        Common.InGmaeManager.OnForceEndProcess();
+        Common.InGameManager.OnForceEndProcess();
     }
     /// <summary>
     /// Param is "prefabName,px,py,pz,rx,ry,rz": seven comma-separated fields, position then Euler

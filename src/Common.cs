@@ -7,7 +7,7 @@ public enum FileType { prefab }
 /// </summary>
 public static class Common
 {
-    public static InGameManager InGmaeManager;
+    public static InGameManager InGameManager;
     public static StageData nowStageData;
     public static UserInfo mainUserInfo = new UserInfo();
 

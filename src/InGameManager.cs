@@ -14,7 +14,7 @@ public class InGameManager : MonoBehaviour
 
     private void Awake()
     {
-        Common.InGmaeManager = this;
+        Common.InGameManager = this;
     }
 
     private void Start()

@@ -81,7 +81,7 @@ public class StageControllerBase : MonoBehaviour
 
         // Empty magazine or time-out ends the stage; success needs at least score0, e.g. score0 50
         // with 49 points fails.
-        if (0 >= Common.InGmaeManager.mainPlayer.equipGunController.remainBulletCount || isTimeOut)
+        if (0 >= Common.InGameManager.mainPlayer.equipGunController.remainBulletCount || isTimeOut)
         {
             if (Common.nowStageData.score0 > currentScore)
                 stageEndState = StageEndState.Fail;
@@ -170,8 +170,8 @@ public class StageControllerBase : MonoBehaviour
 
                 // Outside Wait and Start the spawn timestamp is pushed forward each frame, which
                 // delays further spawns.
-                if (Common.InGmaeManager.gameFlowState != InGameFlowState.Wait
-                     && Common.InGmaeManager.gameFlowState != InGameFlowState.Start)
+                if (Common.InGameManager.gameFlowState != InGameFlowState.Wait
+                     && Common.InGameManager.gameFlowState != InGameFlowState.Start)
                 {
                     lastApearTime += Time.deltaTime;
                 }

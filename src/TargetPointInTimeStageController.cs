@@ -12,7 +12,7 @@ public class TargetPointInTimeStageController : StageControllerBase
     /// </summary>
     public override bool CheckNextTarget()
     {
-        if (true == Common.InGmaeManager.mainPlayer.playerState.Equals(PlayerActionState.Reload))
+        if (true == Common.InGameManager.mainPlayer.playerState.Equals(PlayerActionState.Reload))
         {
             if (false == isChangeNextStep)
             {
