@@ -21,7 +21,7 @@ public class AbilityInfoPopup : MonoBehaviour
             case MainMenuTab.Rifle:
                 // The cast throws if itemData is not the type matching the tab.
                 RifleData rifleData = (RifleData)itemContainer.itemData;
-                SetPpwer(rifleData.power);
+                SetPower(rifleData.power);
                 SetReloadSpeed(rifleData.reloadSpeed);
                 SetSubWind(0);
                 SetZoomIn(0);
@@ -31,7 +31,7 @@ public class AbilityInfoPopup : MonoBehaviour
 
             case MainMenuTab.Bullet:
                 BulletData bulletData = (BulletData)itemContainer.itemData;
-                SetPpwer(bulletData.power);
+                SetPower(bulletData.power);
                 SetReloadSpeed(0);
                 SetSubWind(bulletData.decreaseWind);
                 SetZoomIn(0);
@@ -41,7 +41,7 @@ public class AbilityInfoPopup : MonoBehaviour
 
             case MainMenuTab.Gear:
                 ArmData armData = (ArmData)itemContainer.itemData;
-                SetPpwer(0);
+                SetPower(0);
                 SetReloadSpeed(0);
                 SetSubWind(0);
                 SetZoomIn(0);
@@ -49,7 +49,7 @@ public class AbilityInfoPopup : MonoBehaviour
                 SetLoseBonus(armData.loseBonus);
                 break;
             case MainMenuTab.HelpItem:
-                SetPpwer(0);
+                SetPower(0);
                 SetReloadSpeed(0);
                 SetSubWind(0);
                 SetZoomIn(0);
@@ -62,7 +62,7 @@ public class AbilityInfoPopup : MonoBehaviour
         abilityGroupsGrid.repositionNow = true;
     }
 
-    private void SetPpwer(float value)
+    private void SetPower(float value)
     {
         // A zero value hides its row instead of showing an empty bonus.
         if (0 == value)
