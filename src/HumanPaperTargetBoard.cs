@@ -42,7 +42,7 @@ public class HumanPaperTargetBoard : TargetBoardBase {
         yield return new WaitForSeconds(0.5f);
     }
 
-    public override IEnumerator DisapearTargetBoard()
+    public override IEnumerator DisappearTargetBoard()
     {
         gameObject.GetComponent<Animator>().SetTrigger("Destroy");
         yield return null;

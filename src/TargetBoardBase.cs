@@ -22,7 +22,7 @@ public class TargetBoardBase : MonoBehaviour
         yield return null;
     }
 
-    public virtual IEnumerator DisapearTargetBoard()
+    public virtual IEnumerator DisappearTargetBoard()
     {
         yield return null;
     }
@@ -73,7 +73,7 @@ public class TargetBoardBase : MonoBehaviour
     {
     }
 
-    public IEnumerator SpwanTarget(bool isViewHPCont = false)
+    public IEnumerator SpawnTarget(bool isViewHPCont = false)
     {   
         yield return StartCoroutine(AppearTargetBoard());
     }

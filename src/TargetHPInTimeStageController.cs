@@ -15,7 +15,7 @@ public class TargetHPInTimeStageController : StageControllerBase {
     public override IEnumerator GoNextTarget()
     {
         // 현재 타겟 사라짐 연출 때문에 랜덤 타겟으로 적용
-        StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());        
+        StartCoroutine(stageTarget_Group[currentStep].DisappearTargetBoard());        
         int nextStep = 0;        
         // Repeats until the index differs from currentStep; a single target is drawn again.
         do
@@ -29,7 +29,7 @@ public class TargetHPInTimeStageController : StageControllerBase {
         yield return new WaitForSeconds(nextTargetWaitSec);
                 
         // 연출전 등장차량 타겟 적용하여 등장        
-        StartCoroutine(stageTarget_Group[currentStep].SpwanTarget());
+        StartCoroutine(stageTarget_Group[currentStep].SpawnTarget());
     }
 
     #endregion

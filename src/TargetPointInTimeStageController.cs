@@ -35,7 +35,7 @@ public class TargetPointInTimeStageController : StageControllerBase
     public override IEnumerator GoNextTarget()
     {
         // 연출전 사라질차량 타겟 적용하여 사라짐
-        StartCoroutine(stageTarget_Group[currentStep].DisapearTargetBoard());
+        StartCoroutine(stageTarget_Group[currentStep].DisappearTargetBoard());
         currentStep++;
     
         // 연출 대기
@@ -44,7 +44,7 @@ public class TargetPointInTimeStageController : StageControllerBase
         yield return new WaitForSeconds(nextTargetWaitSec);
         
         // 연출전 등장차량 타겟 적용하여 등장        
-        StartCoroutine(stageTarget_Group[currentStep].SpwanTarget());
+        StartCoroutine(stageTarget_Group[currentStep].SpawnTarget());
     }
 
     #endregion

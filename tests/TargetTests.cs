@@ -192,16 +192,16 @@ public class TargetTests : SceneTest
         Host.Frame(0.1f);
 
         paper.transform.position = paper.destPosition;
-        paper.StartCoroutine(paper.SpwanTarget());
+        paper.StartCoroutine(paper.SpawnTarget());
         Assert.Equal("Spawn", paper.GetComponent<Animator>().lastTrigger);
         Assert.True(paper.transform.position.y < -0.5f);
         Run(2f);
         Assert.Equal(paper.destPosition, paper.transform.position);
         Assert.Equal("SpawnComplete", paper.GetComponent<Animator>().lastTrigger);
 
-        human.StartCoroutine(human.SpwanTarget());
+        human.StartCoroutine(human.SpawnTarget());
         Assert.Equal("Spawn", human.GetComponent<Animator>().lastTrigger);
-        human.StartCoroutine(human.DisapearTargetBoard());
+        human.StartCoroutine(human.DisappearTargetBoard());
         Assert.Equal("Destroy", human.GetComponent<Animator>().lastTrigger);
     }
 }
