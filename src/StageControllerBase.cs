@@ -139,7 +139,7 @@ public class StageControllerBase : MonoBehaviour
         {
             var cont = trans.GetComponent<TargetBoardContatiner>();
             if (cont != null)
-                cont.ResetMovePotision();
+                cont.ResetMovePosition();
 
             ResetTargetBoardMovePosition(trans);
         }

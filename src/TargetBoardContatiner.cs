@@ -43,7 +43,7 @@ public class TargetBoardContatiner : MonoBehaviour
     /// <summary>
     /// Time until which a closed target cannot reopen in a random stage.
     /// </summary>
-    private float lastDisaApearTime;
+    private float lastDisappearTime;
 
     private void Awake()
     {
@@ -52,7 +52,7 @@ public class TargetBoardContatiner : MonoBehaviour
 
     private void Start()
     {
-        ResetMovePotision();
+        ResetMovePosition();
 
         if (null != animator)
         {
@@ -63,7 +63,7 @@ public class TargetBoardContatiner : MonoBehaviour
     /// <summary>
     /// Pauses everything, rebuilds the path and restarts the move, then resumes.
     /// </summary>
-    public void ResetMovePotision()
+    public void ResetMovePosition()
     {
         StopMoveTarget(true);
 
@@ -193,7 +193,7 @@ public class TargetBoardContatiner : MonoBehaviour
             {
                 gameObject.SetActive(false);
                 if (true == isReBuildTargetGroup)
-                    ClientUtil.FindParentsByType<TargetBoardGroupContatiner>(transform).CheckReBuildTagerGroup();
+                    ClientUtil.FindParentsByType<TargetBoardGroupContatiner>(transform).CheckReBuildTargetGroup();
             }
             else
                 Destroy(gameObject);
@@ -206,7 +206,7 @@ public class TargetBoardContatiner : MonoBehaviour
         if (null != animator)
         {
             // Starts the cooldown before IsReadyTarget reports this target as ready again.
-            lastDisaApearTime = Time.time + aliveDelayTimeForRandomStage;
+            lastDisappearTime = Time.time + aliveDelayTimeForRandomStage;
             animator.Play("Close");
             if (true == animator.GetCurrentAnimatorStateInfo(0).IsName("Close"))
                 animator.speed = 1f;
@@ -249,7 +249,7 @@ public class TargetBoardContatiner : MonoBehaviour
         if (null != animator)
         {
             if (true == animator.GetCurrentAnimatorStateInfo(0).IsName("Open")
-                || Time.time < lastDisaApearTime)
+                || Time.time < lastDisappearTime)
                 return false;
         }
         return true;

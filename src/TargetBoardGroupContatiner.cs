@@ -8,7 +8,7 @@ public class TargetBoardGroupContatiner : MonoBehaviour {
     public GameObject[] targetObjectList;
     public float reBuildDelayTime = 2f;
 
-    public void CheckReBuildTagerGroup()
+    public void CheckReBuildTargetGroup()
     {
         if (0 != targetObjectList.Length)
         {
@@ -24,12 +24,12 @@ public class TargetBoardGroupContatiner : MonoBehaviour {
 
             if (inActiveCount == targetObjectList.Length)
             {
-                StartCoroutine(ReBuildTagerGroup());
+                StartCoroutine(ReBuildTargetGroup());
             }
         }
     }
 
-    private IEnumerator ReBuildTagerGroup()
+    private IEnumerator ReBuildTargetGroup()
     {
         // Waits reBuildDelayTime seconds before reactivating the whole group together.
         yield return new WaitForSeconds(reBuildDelayTime);
