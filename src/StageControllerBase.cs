@@ -52,7 +52,7 @@ public class StageControllerBase : MonoBehaviour
     public GameObject randomTargetResource;
     [HideInInspector]
     public GameObject[] randomFixTargetResources;
-    private float lastApearTime = 0f;
+    private float lastAppearTime = 0f;
     private int nowRandomIndex = 0;
     #endregion
 
@@ -95,7 +95,7 @@ public class StageControllerBase : MonoBehaviour
             stageEndState = StageEndState.Success;
             return true;
         }
-        else if (false == isRandomStage && null == base.gameObject.GetComponentInChildren<TargetBoardContatiner>())
+        else if (false == isRandomStage && null == gameObject.GetComponentInChildren<TargetBoardContatiner>())
         {
             if (Common.nowStageData.score0 > currentScore)
                 stageEndState = StageEndState.Fail;
@@ -173,43 +173,43 @@ public class StageControllerBase : MonoBehaviour
                 if (Common.InGameManager.gameFlowState != InGameFlowState.Wait
                      && Common.InGameManager.gameFlowState != InGameFlowState.Start)
                 {
-                    lastApearTime += Time.deltaTime;
+                    lastAppearTime += Time.deltaTime;
                 }
                 else if (true == isRandomStage && 0 == randomFixTargetResources.Length
-                                               && base.gameObject.GetComponentsInChildren<TargetBoardBase>().Length < randomMaxCount
-                                               && lastApearTime < Time.time)
+                                               && gameObject.GetComponentsInChildren<TargetBoardBase>().Length < randomMaxCount
+                                               && lastAppearTime < Time.time)
                 {
-                    Vector3 spwanPosition = new Vector3();
+                    Vector3 spawnPosition = new Vector3();
                     // X is centred on the stage: randomWidth 4 gives a range of -2 to 2; Z runs
                     // from minDist to maxDist.
-                    spwanPosition.x = UnityEngine.Random.Range(((randomWidth / 2f) * -1f), (randomWidth / 2f));
-                    spwanPosition.y = 0f;
-                    spwanPosition.z = UnityEngine.Random.Range(minDist, maxDist);
+                    spawnPosition.x = UnityEngine.Random.Range(((randomWidth / 2f) * -1f), (randomWidth / 2f));
+                    spawnPosition.y = 0f;
+                    spawnPosition.z = UnityEngine.Random.Range(minDist, maxDist);
 
-                    GameObject.Instantiate(randomTargetResource, spwanPosition, Quaternion.identity, transform);
-                    // lastApearTime holds the earliest time of the next spawn, not the time of the
+                    GameObject.Instantiate(randomTargetResource, spawnPosition, Quaternion.identity, transform);
+                    // lastAppearTime holds the earliest time of the next spawn, not the time of the
                     // last one.
-                    lastApearTime = Time.time + apearDelayTime;
+                    lastAppearTime = Time.time + apearDelayTime;
                 }
 
                 // Random 타겟 일때 처리.
-                if (true == isRandomStage && null != randomFixTargetResources && lastApearTime < Time.time)
+                if (true == isRandomStage && null != randomFixTargetResources && lastAppearTime < Time.time)
                 {
                     // Random.
-                    List<GameObject> removeList = new List<GameObject>();
+                    List<GameObject> readyList = new List<GameObject>();
                     for (int i = 0; i < randomFixTargetResources.Length; i++)
                     {
                         if (randomFixTargetResources[i].GetComponent<TargetBoardContatiner>().IsReadyTarget())
-                            removeList.Add(randomFixTargetResources[i]);
+                            readyList.Add(randomFixTargetResources[i]);
                     }
 
                     // Opens one ready target only while the number of non-ready targets stays
                     // under randomMaxCount, e.g. 8 targets, 5 ready, max 5 gives 3 < 5.
-                    if (0 < removeList.Count && (randomFixTargetResources.Length - removeList.Count) < randomMaxCount)
+                    if (0 < readyList.Count && (randomFixTargetResources.Length - readyList.Count) < randomMaxCount)
                     {
                         // Open.
-                        removeList[UnityEngine.Random.Range(0, removeList.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
-                        lastApearTime = Time.time + apearDelayTime;
+                        readyList[UnityEngine.Random.Range(0, readyList.Count)].GetComponent<TargetBoardContatiner>().OpenTarget();
+                        lastAppearTime = Time.time + apearDelayTime;
                     }
                 }
             }
