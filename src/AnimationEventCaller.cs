@@ -20,8 +20,8 @@ public class AnimationEventCaller : MonoBehaviour {
 
         // Parenting to this transform makes the local position and rotation below relative to the
         // animated object.
-        var shootTarget = Instantiate(Common.ResourceLoad("Prefabs/Effect/" + param_Split[0], FileType.prefab, true), transform) as GameObject;
-        shootTarget.transform.localPosition = localPos;
-        shootTarget.transform.localRotation = localRot;
+        var particle = Instantiate(Common.ResourceLoad("Prefabs/Effect/" + param_Split[0], FileType.prefab, true), transform) as GameObject;
+        particle.transform.localPosition = localPos;
+        particle.transform.localRotation = localRot;
     }
 }

@@ -129,9 +129,9 @@ public class TargetBoardContatiner : MonoBehaviour
         List<GameObject> childList = new List<GameObject>();
         if (0 != gameObject.GetComponents<UITweener>().Length)
         {
-            foreach (UITweener tweenPosition in gameObject.GetComponents<UITweener>())
+            foreach (UITweener tweener in gameObject.GetComponents<UITweener>())
             {
-                childList.Add(tweenPosition.gameObject);
+                childList.Add(tweener.gameObject);
             }
         }
         FMUtil.GetAllChilds(ref childList, gameObject, typeof(UITweener));
